@@ -39,6 +39,7 @@ namespace Studio.ChartControls
             this.elementHost1.TabIndex = 0;
             this.elementHost1.Text = "elementHost1";
             this.elementHost1.Child = this.barChart1;
+            this.elementHost1.SizeChanged += new System.EventHandler(this.panel1_SizeChanged);
             // 
             // BarChart
             // 
@@ -422,7 +423,14 @@ namespace Studio.ChartControls
             {
                 barChart1.Height = elementHost1.Height;
                 barChart1.Width = elementHost1.Width;
-                AddData();
+                if (_charttype >= 2)
+                {
+                    AddDataGroup();
+                }
+                else
+                {
+                    AddData();
+                }
             }
         }
         /// <summary>

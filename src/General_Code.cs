@@ -128,6 +128,7 @@ namespace Studio.ChartControls
             this.elementHost1.TabIndex = 0;
             this.elementHost1.Text = "elementHost1";
             this.elementHost1.Child = this.pieChart1;
+            this.elementHost1.SizeChanged += new System.EventHandler(this.panel1_SizeChanged);
             // 
             // PieChart
             // 
