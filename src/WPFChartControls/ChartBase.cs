@@ -95,16 +95,22 @@ namespace Studio.WPFChartControls
 
         #region "Protected Member"
         /// <summary>
-        /// The laid-out size; before the first layout the set Width and Height, else 400 by 400,
-        /// the design size of the Windows Forms controls.
+        /// The laid-out size, else 400 by 400, the design size of the Windows Forms controls. A set
+        /// Width and Height come first: the host sets them on a resize and redraws at once, before
+        /// the new layout.
         /// </summary>
         protected Size GetDrawingSize()
         {
-            if (this.ActualWidth > 0 && this.ActualHeight > 0)
+            return new Size(GetLength(this.Width, this.ActualWidth), GetLength(this.Height, this.ActualHeight));
+        }
+
+        private double GetLength(double dblSet, double dblActual)
+        {
+            if (!double.IsNaN(dblSet))
             {
-                return new Size(this.ActualWidth, this.ActualHeight);
+                return dblSet;
             }
-            return new Size(double.IsNaN(this.Width) ? 400 : this.Width, double.IsNaN(this.Height) ? 400 : this.Height);
+            return dblActual > 0 ? dblActual : 400;
         }
 
         protected Brush GetBrush(string strColor)
