@@ -74,8 +74,9 @@ namespace Studio.WPFChartControls
                 List<TextBlock> lstValueLabels = new List<TextBlock>();
                 for (int i = 0; cs.YTick > 0 && cs.Ymin + i * cs.YTick <= cs.Ymax + cs.YTick / 1000; i++)
                 {
-                    lstValues.Add(cs.Ymin + i * cs.YTick);
-                    lstValueLabels.Add(CreateText(FormatValue(cs.Ymin + i * cs.YTick, cs.DecimalPoints), cs.LabelFont));
+                    double dblValue = cs.Ymin + i * cs.YTick;
+                    lstValues.Add(dblValue);
+                    lstValueLabels.Add(CreateText(FormatValue(dblValue, cs.DecimalPoints), cs.LabelFont));
                 }
                 List<double> lstSlots = new List<double>();
                 List<TextBlock> lstSlotLabels = new List<TextBlock>();
