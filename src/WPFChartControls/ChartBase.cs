@@ -59,8 +59,10 @@ namespace Studio.WPFChartControls
                 {
                     this.Measure(objSize);
                     this.Arrange(new Rect(objSize));
-                    this.UpdateLayout();
                 }
+                // Each draw clears the canvas and adds new shapes, which WPF draws only once they
+                // are laid out, and the render runs no layout of its own.
+                this.UpdateLayout();
                 RenderTargetBitmap objBitmap = new RenderTargetBitmap((int)Math.Ceiling(objSize.Width), (int)Math.Ceiling(objSize.Height), 96, 96, PixelFormats.Pbgra32);
                 objBitmap.Render(this);
                 BitmapEncoder objEncoder;
