@@ -445,6 +445,7 @@ namespace Studio.ChartControls
             try
             {
                 double dblI = 0;
+                double dblXmax = 0;
                 double dblValue = 0;
                 string strGroup = "";
                 Studio.WPFChartControls.DataSeriesBar ds = null;
@@ -460,9 +461,9 @@ namespace Studio.ChartControls
                 barChart1.ChartStyle.Xmin = 0;
                 for (int i = 0; i < _dv.Count; i++)
                 {
-                    // The first row always starts a series, because strGroup begins empty and rows
-                    // added through InsertGroup carry its label.
-                    if ((string)_dv[i]["Group"] != strGroup)
+                    // The first row always starts a series, even when its Group is empty, as for
+                    // rows added through InsertData or InsertAll.
+                    if (ds == null || (string)_dv[i]["Group"] != strGroup)
                     {
                         if (ds != null)
                         {
@@ -482,6 +483,7 @@ namespace Studio.ChartControls
                         strGroup = (string)_dv[i]["Group"];
                     }
                     dblI++;
+                    dblXmax = Math.Max(dblXmax, dblI);
                     dblValue = (double)_dv[i]["Data"];
                     ds.LineSeries.Points.Add(new System.Windows.Point(dblI, dblValue));
                     ds.ColorList.Add((string)_dv[i]["Color"]);
@@ -555,8 +557,8 @@ namespace Studio.ChartControls
                     }
                     barChart1.ChartStyle.IsXGrid = false;
                 }
-                // Xmax is the count of the last group only, since dblI resets for each group.
-                barChart1.ChartStyle.Xmax = dblI;
+                // Xmax is the row count of the largest group, since dblI resets for each group.
+                barChart1.ChartStyle.Xmax = dblXmax;
                 barChart1.ChartStyle.Xmin = 0;
                 barChart1.ChartStyle.XTick = 1;
                 if (_chartbackcolor != "")
@@ -631,6 +633,7 @@ namespace Studio.ChartControls
             try
             {
                 double dblOthers = 0;
+                int intOthersRow = -1;
                 double dblI = 0;
                 double dblData = 0;
                 barChart1.DataCollection.DataList.Clear();
@@ -699,14 +702,20 @@ namespace Studio.ChartControls
                         else
                         {
                             dblOthers = dblOthers + (double)_dv[i]["Data"];
-                            if (i == (_dv.Count - 1))
-                            {
-                                dblI++;
-                                dblData = dblOthers;
-                                ds.LineSeries.Points.Add(new System.Windows.Point(dblI, dblData));
-                                ds.ColorList.Add((string)_dv[i]["Color"]);
-                                barChart1.DataCollection.LabelList.Add(_restrictdatalabel);
-                            }
+                            intOthersRow = i;
+                        }
+                        // The folded bar follows the last row, kept or folded, once any row was
+                        // folded, and takes the last folded row's colour. A kept last row's value
+                        // widens the range here, before dblData moves on to the folded bar.
+                        if (i == (_dv.Count - 1) && intOthersRow >= 0)
+                        {
+                            barChart1.ChartStyle.Ymax = Math.Max(barChart1.ChartStyle.Ymax, dblData);
+                            barChart1.ChartStyle.Ymin = Math.Min(barChart1.ChartStyle.Ymin, dblData);
+                            dblI++;
+                            dblData = dblOthers;
+                            ds.LineSeries.Points.Add(new System.Windows.Point(dblI, dblData));
+                            ds.ColorList.Add((string)_dv[intOthersRow]["Color"]);
+                            barChart1.DataCollection.LabelList.Add(_restrictdatalabel);
                         }
                     }
                     // On rows that are folded but are not the last row, dblData still holds the
@@ -933,7 +942,8 @@ namespace Studio.ChartControls
         /// <summary>
         /// Replaces all rows with the comma-separated lists. Labels and values must have the same
         /// count, otherwise it returns -5. The colour list may be shorter or empty, and missing
-        /// colours are stored blank. Returns the number of rows added or a negative code.
+        /// colours are stored blank. Values take "." as the decimal point on any culture, as their
+        /// check does. Returns the number of rows added or a negative code.
         /// </summary>
         public int InsertAll(string csvLabel, string csvData, string csvColor)
         {
@@ -1007,7 +1017,7 @@ namespace Studio.ChartControls
                         // the check above, so only the colour fallback applies in practice.
                         if (j < strData.Length)
                         {
-                            dblCurrentData = Convert.ToDouble(strData[j].Trim());
+                            dblCurrentData = Convert.ToDouble(strData[j].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -1116,7 +1126,7 @@ namespace Studio.ChartControls
                     {
                         if (j < strData.Length)
                         {
-                            dblCurrentData = Convert.ToDouble(strData[j].Trim());
+                            dblCurrentData = Convert.ToDouble(strData[j].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -1352,11 +1362,12 @@ namespace Studio.ChartControls
                 {
                     return -21;
                 }                
-                // The table's default view is reused, so the sort set here stays on it. Types 3
-                // and 4 get no sort assignment and keep whatever sort the view already has.
+                // The table's default view is reused, so the sort set here stays on it until the
+                // next Draw sets it again.
                 _dv = _dt.DefaultView;
-                // Sorting applies only to type 0. Types 1 and 2 always use insertion order; for
-                // type 1 the pareto order is whatever order the rows were added in.
+                // Sorting applies only to type 0. Types 1 to 4 always use insertion order, which
+                // keeps each group's rows together; for type 1 the pareto order is whatever order
+                // the rows were added in.
                 if (_charttype == 0)
                 {
                     if (_sortmode == SortModes.DataAsc)
@@ -1384,7 +1395,7 @@ namespace Studio.ChartControls
                 {
                     _dv.Sort = "";
                 }
-                else if (_charttype == 2)
+                else if (_charttype >= 2)
                 {
                     _dv.Sort = "";
                 }

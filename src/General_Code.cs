@@ -53,7 +53,8 @@ namespace Studio.ChartControls
         {
             get
             {
-                return wBrowser.Url.AbsoluteUri;
+                // "" before any page has been opened, when the browser has no address.
+                return wBrowser.Url == null ? "" : wBrowser.Url.AbsoluteUri;
             }
             set
             {   
@@ -72,9 +73,10 @@ namespace Studio.ChartControls
             if (wBrowser.Document != null)
             {
                 // Arguments are separated by ';', so a single argument cannot itself contain ';'.
-                // Each argument is passed to the script as a string.
+                // Each argument is passed to the script as a string. A script that returns nothing
+                // gives "".
                 string[] strCSV = FunctionParams.Split(';');
-                return wBrowser.Document.InvokeScript(FunctionName, strCSV).ToString();
+                return Convert.ToString(wBrowser.Document.InvokeScript(FunctionName, strCSV));
             }
             // "" is returned when no document is loaded yet.
             return "";
@@ -303,6 +305,7 @@ namespace Studio.ChartControls
             try
             {
                 double dblData = 0;
+                int intOthersRow = -1;
                 // A fresh style and legend are created on each call, so redrawing after a resize
                 // or a second Draw starts from empty lists instead of appending to the previous
                 // ones.
@@ -366,13 +369,16 @@ namespace Studio.ChartControls
                         else
                         {
                             dblData += (double)_dv[i]["Data"];
-                            if (i == _dv.Count - 1)
-                            {
-                                pieChart1.PieStyle.DataList.Add(dblData);
-                                pieChart1.PieStyle.LabelList.Add(_restrictdatalabel);
-                                pieChart1.PieStyle.ColorList.Add((string)_dv[i]["Color"]);
-                                pieChart1.PieStyle.ExplodeList.Add(0);
-                            }
+                            intOthersRow = i;
+                        }
+                        // The grouped slice follows the last row, kept or summed, once any row was
+                        // summed, and takes the colour of the last summed row.
+                        if (i == _dv.Count - 1 && intOthersRow >= 0)
+                        {
+                            pieChart1.PieStyle.DataList.Add(dblData);
+                            pieChart1.PieStyle.LabelList.Add(_restrictdatalabel);
+                            pieChart1.PieStyle.ColorList.Add((string)_dv[intOthersRow]["Color"]);
+                            pieChart1.PieStyle.ExplodeList.Add(0);
                         }
                     }
 
@@ -434,7 +440,8 @@ namespace Studio.ChartControls
         /// <summary>
         /// Replaces all data with the comma-separated lists. Labels and data must have the same
         /// count, or -5 is returned. Colours may be fewer or empty; missing colours are stored as
-        /// "". On success the return value is the number of rows added.
+        /// "". Values take "." as the decimal point on any culture, as their check does. On
+        /// success the return value is the number of rows added.
         /// </summary>
         public int InsertAll(string csvLabel, string csvData, string csvColor)
         {
@@ -508,7 +515,7 @@ namespace Studio.ChartControls
                     {
                         if (j < csvArrayData.Length)
                         {
-                            strData = Convert.ToDouble(csvArrayData[j].Trim());
+                            strData = Convert.ToDouble(csvArrayData[j].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {

@@ -43,9 +43,10 @@ namespace Studio.ChartControls.General
         /// </summary>
         private string strValFloat = @"^[0-9]+(?:\.[0-9]*)?$";
         /// <summary>
-        /// Minus signs are allowed anywhere in the integer part, e.g. "-2.5" passes.
+        /// As strValFloat with one optional leading minus sign, e.g. "-2.5" passes while "-" and
+        /// "5-" fail.
         /// </summary>
-        private string strValFloatIncludeNegative = @"^[0-9-]+(?:\.[0-9]*)?$";
+        private string strValFloatIncludeNegative = @"^-?[0-9]+(?:\.[0-9]*)?$";
         /// <summary>
         /// Exactly one character, 0, 1 or 2.
         /// </summary>
