@@ -39,7 +39,7 @@ namespace Studio.ChartControls
             this.elementHost1.TabIndex = 0;
             this.elementHost1.Text = "elementHost1";
             this.elementHost1.Child = this.barChart1;
-            this.elementHost1.SizeChanged += new System.EventHandler(this.panel1_SizeChanged);
+            this.elementHost1.SizeChanged += new System.EventHandler(this.elementHost1_SizeChanged);
             // 
             // BarChart
             // 
@@ -417,7 +417,7 @@ namespace Studio.ChartControls
         /// Redraws at the new size only after Draw has filled the view, so an empty chart is not
         /// drawn on resize.
         /// </summary>
-        private void panel1_SizeChanged(object sender, EventArgs e)
+        private void elementHost1_SizeChanged(object sender, EventArgs e)
         {
             if (_dv.Count > 0)
             {

@@ -130,7 +130,7 @@ namespace Studio.ChartControls
             this.elementHost1.TabIndex = 0;
             this.elementHost1.Text = "elementHost1";
             this.elementHost1.Child = this.pieChart1;
-            this.elementHost1.SizeChanged += new System.EventHandler(this.panel1_SizeChanged);
+            this.elementHost1.SizeChanged += new System.EventHandler(this.elementHost1_SizeChanged);
             // 
             // PieChart
             // 
@@ -288,7 +288,7 @@ namespace Studio.ChartControls
             this.elementHost1.Dispose();
         }
 
-        private void panel1_SizeChanged(object sender, System.EventArgs e)
+        private void elementHost1_SizeChanged(object sender, System.EventArgs e)
         {
             // Resizing redraws only when a view with rows exists. Before the first Draw, the view
             // is empty.
