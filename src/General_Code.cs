@@ -458,7 +458,7 @@ namespace Studio.ChartControls
                 csvArrayColor = csvColor.Split(',');
 
                 string strLabel = "";
-                double strData = 0;
+                double dblData = 0;
                 string strColor = "#FFFFFFFF";
                 if (csvArrayData.Length != csvArrayLabel.Length)
                 {
@@ -515,11 +515,11 @@ namespace Studio.ChartControls
                     {
                         if (j < csvArrayData.Length)
                         {
-                            strData = Convert.ToDouble(csvArrayData[j].Trim(), System.Globalization.CultureInfo.InvariantCulture);
+                            dblData = Convert.ToDouble(csvArrayData[j].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
-                            strData = 0;
+                            dblData = 0;
                         }
 
                         if (j < csvArrayLabel.Length)
@@ -539,7 +539,7 @@ namespace Studio.ChartControls
                             strColor = "";
                         }
 
-                        _dt.Rows.Add(strLabel, strData, strColor);
+                        _dt.Rows.Add(strLabel, dblData, strColor);
                     }
                     return csvArrayData.Length;
                 }

@@ -36,7 +36,7 @@ namespace Studio.ChartControls.General
         /// The * quantifier means an empty string passes as an integer, and there is no sign, so
         /// "-3" fails.
         /// </summary>
-        private string strValInterger = @"^\d*$";
+        private string strValInteger = @"^\d*$";
         /// <summary>
         /// At least one digit is required before the point, so "5" and "5." pass, while ".5" and
         /// "-1" fail.
@@ -176,7 +176,7 @@ namespace Studio.ChartControls.General
         {
             try
             {
-                Regex reg = new Regex(strValInterger);
+                Regex reg = new Regex(strValInteger);
 
                 // An empty value returns 1 here.
                 if (reg.IsMatch(strValue))
