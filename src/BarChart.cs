@@ -650,7 +650,7 @@ namespace Studio.ChartControls
                 for (int i = 0; i < _dv.Count; i++)
                 {
                     // In None mode every row becomes its own bar, positioned 1, 2, 3 and so on.
-                    if ((int)_restrictdatamode == (int)RestrictDataModes.None)
+                    if (_restrictdatamode == RestrictDataModes.None)
                     {
                         dblI++;
                         dblData = (double)_dv[i]["Data"];
@@ -841,7 +841,7 @@ namespace Studio.ChartControls
         /// </summary>
         public int InsertRefLine(string strLabel,double dblData,string strColor,string strPattern,double dblThickness)
         {
-            String strValue;
+            string strValue;
             int intResult;
             try
             {
@@ -995,7 +995,7 @@ namespace Studio.ChartControls
                             intResult = -2;
                             break;
                         }
-                        else if (_val.ValidateFloatIncludeNegative(strData[i].Trim().ToString()) == 0)
+                        else if (_val.ValidateFloatIncludeNegative(strData[i].Trim()) == 0)
                         {
                             IsError = true;
                             intResult = -3;
@@ -1106,7 +1106,7 @@ namespace Studio.ChartControls
                             intResult = -2;
                             break;
                         }
-                        else if (_val.ValidateFloatIncludeNegative(strData[i].Trim().ToString()) == 0)
+                        else if (_val.ValidateFloatIncludeNegative(strData[i].Trim()) == 0)
                         {                            
                             IsError = true;
                             intResult = -3;
@@ -1294,7 +1294,7 @@ namespace Studio.ChartControls
                 {
                     return -3;
                 }
-                else if (_val.ValidateARGB((string)_chartbackcolor) == 0)
+                else if (_val.ValidateARGB(_chartbackcolor) == 0)
                 {
                     return -4;
                 }
@@ -1302,7 +1302,7 @@ namespace Studio.ChartControls
                 {
                     return -5;
                 }
-                else if (_val.ValidateCSVFont((string)_titlefont) == 0)
+                else if (_val.ValidateCSVFont(_titlefont) == 0)
                 {
                     return -6;
                 }

@@ -98,12 +98,12 @@ namespace Studio.ChartControls
         private System.Data.DataTable _dt = new System.Data.DataTable();
         private System.Data.DataView _dv = new System.Data.DataView();
         private string _chartbackcolor = "White";
-        private SortModes _sortmode = 0;
+        private SortModes _sortmode = SortModes.None;
         private string _titlefont = "Black,White,Arial,14,None";
         private string _title = "";
         private bool _isLegendVisible = true;
         private double _restrictdatavalue = 0;
-        private RestrictDataModes _restrictdatamode = 0;
+        private RestrictDataModes _restrictdatamode = RestrictDataModes.None;
         private string _restrictdatalabel = "Others";
         private int _chartstyle = 1;
         private Studio.ChartControls.General.Validation _val = new Studio.ChartControls.General.Validation();
@@ -228,13 +228,13 @@ namespace Studio.ChartControls
         {
             get
             {
-                return (int)(_restrictdatamode);
+                return (int)_restrictdatamode;
             }
             set
             {
                 // The integer is cast without a range check; out-of-range values are rejected
                 // later by Draw with -10.
-                _restrictdatamode = (Studio.ChartControls.PieChart.RestrictDataModes)value;
+                _restrictdatamode = (RestrictDataModes)value;
             }
         }
 
@@ -264,12 +264,12 @@ namespace Studio.ChartControls
         {
             get
             {
-                return (int)(_sortmode);
+                return (int)_sortmode;
             }
             set
             {
                 // The integer is cast without a range check; Draw rejects invalid modes with -7.
-                _sortmode = (Studio.ChartControls.PieChart.SortModes)value;
+                _sortmode = (SortModes)value;
             }
         }
 
@@ -316,7 +316,7 @@ namespace Studio.ChartControls
                 {
                     // The data, label, colour and explode lists are filled in step, so index i of
                     // each list describes the same slice.
-                    if ((int)(_restrictdatamode) == 0)
+                    if (_restrictdatamode == RestrictDataModes.None)
                     {
 
                         pieChart1.PieStyle.DataList.Add((double)_dv[i]["Data"]);
@@ -324,7 +324,7 @@ namespace Studio.ChartControls
                         pieChart1.PieStyle.ColorList.Add((string)_dv[i]["Color"]);
                         pieChart1.PieStyle.ExplodeList.Add(0);
                     }
-                    else if (_restrictdatamode == Studio.ChartControls.PieChart.RestrictDataModes.RestrictPerSamples)
+                    else if (_restrictdatamode == RestrictDataModes.RestrictPerSamples)
                     {
                         // RestrictPerSamples keeps the first RestrictDataValue rows of the sorted
                         // view and sums the rest into one slice. For example, with data 50, 30,
@@ -354,7 +354,7 @@ namespace Studio.ChartControls
                         }
 
                     }
-                    else if (_restrictdatamode == Studio.ChartControls.PieChart.RestrictDataModes.RestrictPerValue)
+                    else if (_restrictdatamode == RestrictDataModes.RestrictPerValue)
                     {
                         // RestrictPerValue keeps every row whose value is at least
                         // RestrictDataValue; the other rows are summed. With a threshold of 10,
@@ -492,7 +492,7 @@ namespace Studio.ChartControls
                                 break;
                             }
                         }
-                        if (_val.ValidateFloat(csvArrayData[i].Trim().ToString()) == 0)
+                        if (_val.ValidateFloat(csvArrayData[i].Trim()) == 0)
                         {
                             hasError = true;
                             returnValue = -3;
@@ -655,7 +655,7 @@ namespace Studio.ChartControls
                 {
                     return -6;
                 }
-                if (_val.ValidateSortModes(((int)(_sortmode)).ToString()) == 0)
+                if (_val.ValidateSortModes(((int)_sortmode).ToString()) == 0)
                 {
                     return -7;
                 }
@@ -667,7 +667,7 @@ namespace Studio.ChartControls
                 {
                     return -9;
                 }
-                if (_val.ValidateRestrictDataModes(((int)(_restrictdatamode)).ToString()) == 0)
+                if (_val.ValidateRestrictDataModes(((int)_restrictdatamode).ToString()) == 0)
                 {
                     return -10;
                 }
