@@ -1259,8 +1259,8 @@ namespace Studio.ChartControls
                 {
                     return -2;
                 }
-                DirectoryInfo objDsrc = new DirectoryInfo(Path.GetDirectoryName(strFileName));
-                if (objDsrc.Exists == false)
+                DirectoryInfo objDirectory = new DirectoryInfo(Path.GetDirectoryName(strFileName));
+                if (objDirectory.Exists == false)
                 {
                     return -2;
                 }

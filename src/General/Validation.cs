@@ -4,8 +4,8 @@ using System.Text.RegularExpressions;
 namespace Studio.ChartControls.General
 {
     /// <summary>
-    /// This class contains the different common validation against properties provided
-    /// in various chart properties like PieChartProperties class etc.
+    /// This class contains the different common validation against values provided
+    /// in the chart controls' properties and methods.
     /// </summary>
     class Validation
     {
@@ -213,9 +213,8 @@ namespace Studio.ChartControls.General
         }
 
         /// <summary>
-        /// This method validates the entered value with the properties as
-        /// can be used in properties: GridLinePattern, ScaleLinePattern
-        /// gridLinePattern, yLineStylePattern, labelLeaderPattern, separatorPattern
+        /// This method validates the entered value with the line patterns
+        /// that a reference line can use
         /// </summary>
         /// <param name="strValue">Value to be validated</param>
         /// <returns>1 - valid, 0 - invalid value</returns>
@@ -265,7 +264,7 @@ namespace Studio.ChartControls.General
 
         /// <summary>
         /// This method validates the entered value with the float or double pattern 
-        /// allowing minus signs in the integer part
+        /// allowing one leading minus sign
         /// </summary>
         /// <param name="strValue">Value to be validated</param>
         /// <returns>1 - valid, 0 - invalid value</returns>
