@@ -1391,11 +1391,7 @@ namespace Studio.ChartControls
                         _dv.Sort = "";
                     }
                 }
-                else if (_charttype==1)
-                {
-                    _dv.Sort = "";
-                }
-                else if (_charttype >= 2)
+                else if (_charttype >= 1)
                 {
                     _dv.Sort = "";
                 }
